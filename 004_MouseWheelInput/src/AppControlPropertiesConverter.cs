@@ -1,0 +1,30 @@
+using System;
+using System.ComponentModel;
+
+namespace MouseWheelInput
+{
+  /// <summary>
+  /// Implements the class for the PropertyGrid for displaying the <code>AppPathSetting</code> class.
+  /// </summary>
+	public class AppControlPropertiesConverter : System.ComponentModel.TypeConverter
+	{
+		public AppControlPropertiesConverter()
+		{
+		}
+
+		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] filter)
+		{
+			// Lists the AppPathSetting's own properties so the grid can expand it in place.
+			System.ComponentModel.PropertyDescriptorCollection props = TypeDescriptor.GetProperties(value, filter);
+      return props;
+		}
+
+		/// <summary>
+		/// Tells the grid that this value has expandable sub-properties.
+		/// </summary>
+		public override bool GetPropertiesSupported(ITypeDescriptorContext context)
+		{
+			return true;
+		}
+	}
+}
