@@ -47,8 +47,7 @@ namespace IOWarrior
 
 		#endregion
 		/// <summary>
-		/// This message is used both for calls made before Open and when Open fails to get a
-		/// handle.
+		/// This message is used for calls made before Open or after Close.
 		/// </summary>
 		private const string deviceNotOpen = "You have to open the device first!";
 		#region Structs
@@ -281,8 +280,7 @@ namespace IOWarrior
 		public bool Open()
 		{
 			// When a device is already open, Open does nothing and returns true. A zero handle
-			// from the driver throws instead of returning false, so false comes only from a zero
-			// handle returned by GetDeviceHandle.
+			// from the driver or from GetDeviceHandle makes it return false.
 			if (deviceHandle == 0)
 			{
 				deviceHandle = IowKitOpenDevice();
@@ -302,8 +300,6 @@ namespace IOWarrior
 					if (numberOfDevices > 1 && preferredDevice != 0)
 						deviceHandle = GetDeviceHandle(preferredDevice);										
 				}
-				else
-					throw new InvalidOperationException(deviceNotOpen);
 			}
 			// Return true if a device is connected
 			return deviceHandle != 0;

@@ -173,6 +173,12 @@ namespace MouseWheelInput
 		
 		private void timerFade_Tick(object state)
 		{
+			// The timer calls back on a thread-pool thread; the form is changed on its own thread.
+			if(InvokeRequired)
+			{
+				BeginInvoke(new TimerCallback(timerFade_Tick), state);
+				return;
+			}
 			try
 			{
 				if(fadeIn)

@@ -70,7 +70,7 @@ namespace MouseWheelInput.Interfaces
   public class BitmapEditor: UITypeEditor 
   {
     /// <summary>
-    /// Held across calls, and the flag is only set when FileOk fires, so it keeps its last value.
+    /// Set before each dialog and cleared by FileOk, so it stays set when the user cancels.
     /// </summary>
     private bool canceled = false;
 
@@ -82,7 +82,8 @@ namespace MouseWheelInput.Interfaces
         dlgOpen.FileOk += new System.ComponentModel.CancelEventHandler(dlgOpen_FileOk);					
         
         dlgOpen.Filter = "All Picture files (*.bmp, *.jpg, *.jpeg, *.gif, *.tif, *.png)|*.bmp;*.jpg;*.jpeg;*.gif;*.tif;*.png|All files (*.*)|*.*";
-        // Cancelling the dialog does not raise FileOk, so canceled stays as it was.
+        // Cancelling the dialog does not raise FileOk, so canceled stays true and value is kept.
+        canceled = true;
         dlgOpen.ShowDialog();
         if(!canceled)
           value = new zBitmap(dlgOpen.FileName);

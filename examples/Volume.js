@@ -1,0 +1,2 @@
+VolumeControl.Volume = 12;
+MWIBridge.PowerMateSetBrightness(80);
