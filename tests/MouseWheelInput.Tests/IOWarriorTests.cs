@@ -15,6 +15,7 @@ namespace MouseWheelInput.Tests
 			Assert.Equal(1, iow.DeviceCount);
 			Assert.Equal("00001001", iow.SerialNumber);
 			Assert.Equal((int)Iow14.IowKitProductId.Iow24, iow.ProductId);
+			Assert.True(iow.Revision >= Iow14.IowKitNonLegacyRevision);
 
 			iow.Write((int)Iow14.IowKitPipes.PipeIoPins, new byte[] { 0, 0x34, 0x12 }, 3);
 			int value = 0;
