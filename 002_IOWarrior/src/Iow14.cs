@@ -152,8 +152,15 @@ namespace IOWarrior
 		public static extern bool IowKitCancelIo(int devHandle, int numPipe);
 
 		[DllImport("iowkit", EntryPoint="IowKitVersion", SetLastError=true)]
-		[return: MarshalAs(UnmanagedType.LPStr)]
-		public static extern string IowKitVersion();
+		private static extern IntPtr IowKitVersionPointer();
+
+		/// <summary>
+		/// The driver returns its own static string, so it is copied and not freed.
+		/// </summary>
+		public static string IowKitVersion()
+		{
+			return Marshal.PtrToStringAnsi(IowKitVersionPointer());
+		}
 
 		#endregion
 
@@ -288,17 +295,24 @@ namespace IOWarrior
 				// Try to connect
 				if (deviceHandle != 0)
 				{
-					byte[] buffer = new byte[16];
-					IowKitGetSerialNumber(deviceHandle, buffer);
-					// The 16-byte buffer is decoded as UTF-16, so the serial number is 8
-					// characters long, with trailing NULs if the driver writes fewer bytes.
-					serialNumber = Encoding.Unicode.GetString(buffer);
 					// Get The number of devices connected
 					numberOfDevices = IowKitGetNumDevs();
 
 					// Get a handle of a specific device
 					if (numberOfDevices > 1 && preferredDevice != 0)
-						deviceHandle = GetDeviceHandle(preferredDevice);										
+					{
+						int preferredHandle = GetDeviceHandle(preferredDevice);
+						// Without such a device, the devices that the driver opened are closed again.
+						if (preferredHandle == 0)
+							IowKitCloseDevice(deviceHandle);
+						deviceHandle = preferredHandle;
+					}
+
+					// The driver writes 8 UTF-16 characters and a terminating NUL, 18 bytes; the
+					// serial number is the 8 characters of the device this object uses.
+					byte[] buffer = new byte[18];
+					IowKitGetSerialNumber(deviceHandle, buffer);
+					serialNumber = Encoding.Unicode.GetString(buffer, 0, 16);
 				}
 			}
 			// Return true if a device is connected

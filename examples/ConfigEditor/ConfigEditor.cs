@@ -49,7 +49,15 @@ namespace ConfigEditor
       form.Controls.Add(grid);
       Application.Run(form);
 
-      AppConfigTools.SaveAppConfig(configFile, appConfig);
+      try
+      {
+        AppConfigTools.SaveAppConfig(configFile, appConfig);
+      }
+      catch(Exception e)
+      {
+        Console.WriteLine("Cannot save " + configFile + ": " + e.Message);
+        return 1;
+      }
       Console.WriteLine("Saved " + configFile);
       return 0;
     }

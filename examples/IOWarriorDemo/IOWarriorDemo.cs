@@ -17,6 +17,7 @@ namespace IOWarriorDemo
 				Console.WriteLine("No IOWarrior is connected.");
 				return 1;
 			}
+			Console.WriteLine("Driver:       " + Iow14.IowKitVersion());
 			Console.WriteLine("DeviceCount:  " + iow.DeviceCount);
 			Console.WriteLine("SerialNumber: " + iow.SerialNumber);
 			Console.WriteLine("ProductId:    0x" + iow.ProductId.ToString("X4"));

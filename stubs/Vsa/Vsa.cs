@@ -31,6 +31,7 @@ namespace Microsoft.Vsa
 		IVsaItems Items { get; }
 		bool Compile();
 		void Run();
+		void Close();
 	}
 
 	public interface IVsaItems

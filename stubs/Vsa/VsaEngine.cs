@@ -118,6 +118,14 @@ namespace Microsoft.JScript.Vsa
 			running = false;
 		}
 
+		/// <summary>
+		/// Drops the items and the compiled code.
+		/// </summary>
+		public void Close()
+		{
+			InitNew();
+		}
+
 		private class VsaItem : IVsaCodeItem, IVsaReferenceItem, IVsaGlobalItem
 		{
 			public readonly string Name;

@@ -4,7 +4,6 @@
  * connected) so that IOWarrior.dll runs: handles, identity, pin state, timeouts and open mode.
  */
 #include <stdlib.h>
-#include <string.h>
 #include <stdio.h>
 
 #define MAX_DEVICES 16
@@ -83,8 +82,8 @@ int IowKitGetSerialNumber(int handle, unsigned char *serial)
 	if (find(handle) == NULL)
 		return 0;
 	snprintf(digits, sizeof digits, "%08X", 0x1000 + handle - HANDLE_BASE);
-	/* Eight UTF-16 characters, sixteen bytes, with no terminator: what the caller's buffer holds. */
-	for (int i = 0; i < 8; i++) {
+	/* Like the driver: eight UTF-16 characters and a terminating NUL, eighteen bytes. */
+	for (int i = 0; i < 9; i++) {
 		serial[2 * i] = (unsigned char)digits[i];
 		serial[2 * i + 1] = 0;
 	}
@@ -158,6 +157,6 @@ int IowKitCancelIo(int handle, int numPipe)
 
 const char *IowKitVersion(void)
 {
-	/* The caller's marshaller frees the returned string, so it gets a copy of its own. */
-	return strdup("IO-Warrior Kit stand-in 1.0");
+	/* Like the driver: a static string that the caller must not free. */
+	return "IO-Warrior Kit stand-in 1.0";
 }

@@ -16,6 +16,7 @@ namespace MouseWheelInput.Tests
 			Assert.Equal("00001001", iow.SerialNumber);
 			Assert.Equal((int)Iow14.IowKitProductId.Iow24, iow.ProductId);
 			Assert.True(iow.Revision >= Iow14.IowKitNonLegacyRevision);
+			Assert.StartsWith("IO-Warrior Kit", Iow14.IowKitVersion());
 
 			iow.Write((int)Iow14.IowKitPipes.PipeIoPins, new byte[] { 0, 0x34, 0x12 }, 3);
 			int value = 0;
@@ -59,6 +60,7 @@ namespace MouseWheelInput.Tests
 			iow.PreferredDevice = 2;
 			Assert.True(iow.Open());
 			Assert.Equal(2, iow.DeviceCount);
+			Assert.Equal("00001002", iow.SerialNumber);
 
 			iow.Write((int)Iow14.IowKitPipes.PipeIoPins, new byte[] { 0, 0x0F, 0x00 }, 3);
 			int second = 0, first = 0;

@@ -45,7 +45,7 @@ namespace MouseWheelInput.Tests
 			Assert.Equal(configPath + "back.png", appConfig.Menu[0].BackImage.FileName);
 			Assert.Equal(@"C:\icons\play.png", appConfig.Menu[0].Symbol.FileName);
 			Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\player.exe", appConfig.AppPath.ExePath);
-			Assert.Null(appConfig.AppPath.WorkingDirectory);
+			Assert.Equal(@"%NoSuchFolder%\x", appConfig.AppPath.WorkingDirectory);
 			Assert.Same(appConfig, appConfigs["10005"]);
 		}
 
@@ -107,6 +107,9 @@ namespace MouseWheelInput.Tests
 			Assert.False(loaded.Enabled);
 			Assert.Equal(SpecialFunction.Tasklist, loaded.Special);
 			Assert.Equal(-1, loaded.LastSelectedItem);
+
+			Assert.Throws<DirectoryNotFoundException>(() =>
+				AppConfigTools.SaveAppConfig(Path.Combine(dir.FullName, "missing", "saved.xml"), appConfig));
 		}
 
 		[Fact]

@@ -149,10 +149,14 @@ namespace MouseWheelInput
 
 		private void Splash_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			// paint copyright text
-			e.Graphics.DrawString(copyright, Font, new SolidBrush(ForeColor), 4, 4);
-			// draw contour
-			e.Graphics.DrawRectangle(new Pen(new SolidBrush(ForeColor), 1), 0, 0, Width-1, Height-1);
+			using(SolidBrush brush = new SolidBrush(ForeColor))
+			using(Pen pen = new Pen(ForeColor, 1))
+			{
+				// paint copyright text
+				e.Graphics.DrawString(copyright, Font, brush, 4, 4);
+				// draw contour
+				e.Graphics.DrawRectangle(pen, 0, 0, Width-1, Height-1);
+			}
 		}//Splash_Paint
 
 		/// <summary>

@@ -130,7 +130,7 @@ namespace MouseWheelInput
 		{
 			SolidBrush sb = new SolidBrush(ForeColor);
 			Pen p = new Pen(sb, 3);
-			Pen pc = new Pen(new SolidBrush(ContourColor), 1);
+			Pen pc = new Pen(ContourColor, 1);
 			// Twenty equal segments, e.g. Width 300 gives w 15, and segment 2 is drawn at x 31
 			// with width 13.
 			int w = Width / 20;
@@ -156,6 +156,7 @@ namespace MouseWheelInput
 
 			sb.Dispose();
 			p.Dispose();
+			pc.Dispose();
 		}
 
 		#region Windows Form Designer generated code

@@ -131,8 +131,9 @@ namespace VsaScriptionHost {
 
 				CreateAssemblyReferences(DefaultAssemblyReferences);
 
-                // Compile
-                vsaEngine.Compile();
+                // Compile; its errors have been reported through OnCompilerError
+                if (!vsaEngine.Compile())
+                    return false;
 
                 // Run
                 vsaEngine.Run();
@@ -141,8 +142,8 @@ namespace VsaScriptionHost {
 		    }
 			catch(Exception exc)
 			{
-				// Load, compile and run failures all end up here and return false. Compile errors
-				// are also reported one by one through OnCompilerError.
+				// Load and run failures end up here and return false. Compile errors are reported
+				// one by one through OnCompilerError instead.
 				MessageBox.Show("Runtime error:\n" + exc.ToString(),
 					"ScriptingEngine", MessageBoxButtons.OK);
 
@@ -164,6 +165,7 @@ namespace VsaScriptionHost {
 
 			dlg.Error = error;
             dlg.ShowDialog();
+            dlg.Dispose();
             // Returning true tells the engine to keep reporting further compile errors.
             return true;
         }
@@ -191,6 +193,8 @@ namespace VsaScriptionHost {
 		
 		public void Dispose()
 		{
+			if(vsaEngine != null)
+				vsaEngine.Close();
 		}
 
 		// Create a reference to a managed code assembly

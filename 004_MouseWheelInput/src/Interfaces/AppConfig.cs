@@ -147,7 +147,7 @@ namespace MouseWheelInput.Interfaces
     {
       get { return configPath; }
       // Setting this runs ParseMacros, so a value with an unknown %...% shows a message box and
-      // stores null.
+      // is stored unchanged.
       set { configPath = ParseMacros(value); }
     }
 
@@ -219,9 +219,8 @@ namespace MouseWheelInput.Interfaces
             "Error in configuration", 
             MessageBoxButtons.OK,
             MessageBoxIcon.Error);
-          // On failure the caller receives null, so ExePath, WorkingDirectory or ConfigPath end up
-          // null.
-          return null;
+          // On failure the caller receives the path unchanged, so a later save keeps it.
+          return path;
         }
       }
       else return path;
@@ -331,9 +330,9 @@ namespace MouseWheelInput.Interfaces
         appConfig.Symbol = new zBitmap(imageString);
         appConfig.IsDirty = false;
 
-        // Name must not be null here; the translator is keyed by lower-case text and its values
-        // replace the name.
-        if(translator.ContainsKey(appConfig.Name.ToLower()))
+        // A config without a Name is not translated; the translator is keyed by lower-case text
+        // and its values replace the name.
+        if(appConfig.Name != null && translator.ContainsKey(appConfig.Name.ToLower()))
           appConfig.Name = translator[appConfig.Name.ToLower()].ToString();
 
         SetupMenuItems(appConfig, translator);
@@ -371,7 +370,8 @@ namespace MouseWheelInput.Interfaces
     public static void SetupMenuItems(AppConfig appConfig, Hashtable translator)
     {
       string imageString;
-      // Menu and every Caption must be non-null here, or this throws.
+      // A config without a Menu has no items; every Caption must be non-null here, or this throws.
+      if(appConfig.Menu == null) return;
       foreach(AppMenuItem menuItem in appConfig.Menu)
       {
         if(translator.ContainsKey(menuItem.Caption.ToLower()))
@@ -409,13 +409,12 @@ namespace MouseWheelInput.Interfaces
         // DTDs are refused and no external resources are resolved while reading the file.
         readerSettings.DtdProcessing = DtdProcessing.Prohibit;
         readerSettings.XmlResolver = null;
-        StreamReader streamReader = new StreamReader(configFile);
-        XmlReader xmlReader = XmlReader.Create(streamReader, readerSettings);
-        AppConfig appConfig = (AppConfig)deserializer.Deserialize(xmlReader);
-        // Readers are closed only on success; an exception skips both closes.
-        xmlReader.Close();
-        streamReader.Close();
-        return appConfig;
+        // Both readers are closed on success and on failure.
+        using(StreamReader streamReader = new StreamReader(configFile))
+        using(XmlReader xmlReader = XmlReader.Create(streamReader, readerSettings))
+        {
+          return (AppConfig)deserializer.Deserialize(xmlReader);
+        }
       }
       catch(Exception e)
       {
@@ -426,7 +425,7 @@ namespace MouseWheelInput.Interfaces
     }
 
     /// <summary>
-    /// Saves the appConfig to configFile
+    /// Saves the appConfig to configFile; throws when it cannot be written.
     /// </summary>
     /// <param name="configFile"></param>
     /// <param name="appConfig"></param>
@@ -435,15 +434,18 @@ namespace MouseWheelInput.Interfaces
       try
       {
         XmlSerializer serializer = new XmlSerializer(typeof(AppConfig));
-        StreamWriter streamWriter = null;
-        streamWriter = new StreamWriter(configFile);
-        // The file is truncated on open, so a failing serialize can leave it partly written.
-        serializer.Serialize(streamWriter, appConfig);		
-        streamWriter.Close();
+        // The file is truncated on open, so a failing serialize can leave it partly written;
+        // the writer is closed either way.
+        using(StreamWriter streamWriter = new StreamWriter(configFile))
+        {
+          serializer.Serialize(streamWriter, appConfig);
+        }
       }
       catch(Exception e)
       {
         Debug.WriteLine("Exception in SaveAppConfig(): " + e.ToString());
+        // The caller learns that the config was not saved.
+        throw;
       }
     }
   }

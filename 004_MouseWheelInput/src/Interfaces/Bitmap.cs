@@ -87,6 +87,7 @@ namespace MouseWheelInput.Interfaces
         dlgOpen.ShowDialog();
         if(!canceled)
           value = new zBitmap(dlgOpen.FileName);
+        dlgOpen.Dispose();
       }
       return value;
     }
@@ -104,7 +105,7 @@ namespace MouseWheelInput.Interfaces
       if(e.Value != null && ((zBitmap)e.Value).Image != null)
         e.Graphics.DrawImage( ((zBitmap)e.Value).Image,	e.Bounds);
       else
-        e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+        e.Graphics.FillRectangle(Brushes.White, e.Bounds);
     }
     public override System.Drawing.Design.UITypeEditorEditStyle GetEditStyle(System.ComponentModel.ITypeDescriptorContext context)
     {
