@@ -1,5 +1,3 @@
-using Logging;
-
 namespace MouseWheelInput
 {
 	public enum DictionaryLocation
