@@ -15,8 +15,7 @@ namespace MouseWheelInput
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] filter)
 		{
 			// Lists the AppPathSetting's own properties so the grid can expand it in place.
-			System.ComponentModel.PropertyDescriptorCollection props = TypeDescriptor.GetProperties(value, filter);
-      return props;
+			return TypeDescriptor.GetProperties(value, filter);
 		}
 
 		/// <summary>

@@ -91,9 +91,6 @@ namespace MouseWheelInput.Interfaces
     /// The config will behave as a tasklist.
     /// </summary>
     Tasklist,
-    /// <summary>
-    /// Declared without a summary comment.
-    /// </summary>
     MWI
   }
 }
